@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class wheelBoardAlignment : MonoBehaviour
+{
+    public WheelCollider CorrespondingCollider;
+    private float RotationValue;
+    private int wheelRotation;
+
+    public virtual void FixedUpdate()
+    {
+        this.transform.rotation = this.CorrespondingCollider.transform.rotation * Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, wheelRotation);
+    }
+}
