@@ -99,7 +99,9 @@ public class Level
         return created;
     }
 
-    public T Find<T>() where T : Component => objects.Select(o => o.GetComponent<T>()).First(c => c != null);
+    public Component Find(System.Type type) => objects.Select(o => o.GetComponent(type)).First(c => c != null);
+
+    public T Find<T>() where T : Component => (T)Find(typeof(T));
 
     public void Frame(params Touch[] touches)
     {

@@ -30,7 +30,7 @@ for (int frame = 1; frame <= 150; frame++)
     }
     if (frame % 25 == 0)
     {
-        Console.WriteLine($"frame {frame}: steer {level.wheels[0].steerAngle:F1}, torque {level.wheels[0].motorTorque:F0}, gear {level.drive.CurrentGear}, engine {level.drive.EngineRPM:F0} rpm, pitch {level.body.gameObject.GetComponent<AudioSource>().pitch:F2}, camera {level.Find<cameraRotation>().transform.position}, walker {motor.transform.position}");
+        Console.WriteLine($"frame {frame}: steer {level.wheels[0].steerAngle:F1}, torque {level.wheels[0].motorTorque:F0}, gear {level.drive.CurrentGear}, engine {level.drive.EngineRPM:F0} rpm, pitch {level.body.GetComponent<AudioSource>().pitch:F2}, camera {level.Find<cameraRotation>().transform.position}, walker {motor.transform.position}");
     }
 }
 foreach (Collider trigger in level.parkingTriggers)

@@ -149,7 +149,7 @@ public class CameraTests
     [InlineData(typeof(cabCam))]
     public void StartPlacesTheCameraAndADragOrbitsItWithinThePitchLimits(Type type)
     {
-        dynamic camera = level.objects.Find(o => o.GetComponent(type) != null).GetComponent(type);
+        dynamic camera = level.Find(type);
         Vector3 target = level.body.transform.position;
         Assert.Equal((target + new Vector3(0, 0, -6)).ToString(), camera.transform.position.ToString());
         Drag(10, 100);
@@ -165,7 +165,7 @@ public class CameraTests
     [InlineData(typeof(cabCam))]
     public void NoOrbitOverTheGuiOnTheSteeringWheelOrWhilePaused(Type type)
     {
-        Transform camera = level.objects.Find(o => o.GetComponent(type) != null).transform;
+        Transform camera = level.Find(type).transform;
         Vector3 start = camera.position;
         EventSystem.current.pointersOverGui.Add(4);
         Drag(10, 0);
