@@ -16,7 +16,7 @@ public class Level
     public readonly Collider[] parkingTriggers = new Collider[4];
     public readonly Rigidbody trailer;
     public readonly WheelCollider trailerWheel, trailerBoard;
-    public readonly GameObject space, walker;
+    public readonly GameObject space;
     public readonly Collider ground, obstacle;
 
     public Level()
@@ -83,7 +83,7 @@ public class Level
         ground = Create("noHit").AddComponent<Collider>();
         obstacle = Create().AddComponent<Collider>();
 
-        walker = Create();
+        GameObject walker = Create();
         walker.AddComponent<CharacterMotor>();
         walker.AddComponent<FPSInputController>();
         walker.transform.rotation = Quaternion.Euler(0, 90, 0);
