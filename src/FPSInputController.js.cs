@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 // Require a character controller to be attached to the same game object
 [System.Serializable]

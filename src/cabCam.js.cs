@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 
 [Serializable]
@@ -105,6 +103,6 @@ public class cabCam : MonoBehaviour
 
     public virtual bool guiHit()
     {
-        return !RuntimeServices.EqualityOperator(mobileTouch, null) && (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(mobileTouch.fingerId) || steeringWheel.checkTouch(mobileTouch.position));
+        return UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(mobileTouch.fingerId) || steeringWheel.checkTouch(mobileTouch.position);
     }
 }
