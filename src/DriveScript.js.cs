@@ -20,7 +20,7 @@ public class DriveScript : MonoBehaviour
     public float MinEngineRPM = 1000;
     public float EngineRPM;
 
-    public virtual void Awake() => Screen.sleepTimeout = -1;
+    public virtual void Awake() => Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
     public virtual void Start() => this.GetComponent<Rigidbody>().centerOfMass = this.centerOfM.localPosition;
 
