@@ -26,7 +26,7 @@ public class DriveScript : MonoBehaviour
 
     public virtual void Update()
     {
-        if (this.FrontLeftWheel.steerAngle > 0 || !(this.FrontLeftWheel.steerAngle >= 0))
+        if (this.FrontLeftWheel.steerAngle != 0)
         {
             WheelFrictionCurve frontLeftFriction = this.FrontLeftWheel.sidewaysFriction;
             frontLeftFriction.stiffness = 1;
