@@ -11,7 +11,7 @@ public class FPSInputController : MonoBehaviour
     private CharacterMotor motor;
 
     // Use this for initialization
-    public virtual void Awake() => this.motor = (CharacterMotor)this.GetComponent(typeof(CharacterMotor));
+    public virtual void Awake() => this.motor = this.GetComponent<CharacterMotor>();
 
     // Update is called once per frame
     public virtual void Update()
@@ -39,9 +39,5 @@ public class FPSInputController : MonoBehaviour
         // Apply the direction to the CharacterMotor
         this.motor.inputMoveDirection = this.transform.rotation * directionVector;
         this.motor.inputJump = Input.GetButton("Jump");
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -112,7 +112,6 @@ namespace UnityEngine
         public string tag => gameObject.tag;
         public AudioSource audio => GetComponent<AudioSource>();
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
     }
 
     public class MonoBehaviour : Component { }
