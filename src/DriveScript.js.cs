@@ -75,38 +75,27 @@ public class DriveScript : MonoBehaviour
 
     public virtual void ShiftGears()
     {
-        int gear_current;
         if (!(EngineRPM < MaxEngineRPM))
         {
-            gear_current = CurrentGear;
+            for (int gear = 0; gear < GearRatio.Length; gear++)
             {
-                int gear_i = 0;
-                for (; gear_i < GearRatio.Length; gear_i++)
+                if (!(FrontLeftWheel.rpm * GearRatio[gear] >= MaxEngineRPM))
                 {
-                    if (!(FrontLeftWheel.rpm * GearRatio[gear_i] >= MaxEngineRPM))
-                    {
-                        gear_current = gear_i;
-                        break;
-                    }
+                    CurrentGear = gear;
+                    break;
                 }
             }
-            CurrentGear = gear_current;
         }
         if (!(EngineRPM > MinEngineRPM))
         {
-            gear_current = CurrentGear;
+            for (int gear = GearRatio.Length - 1; gear >= 0; gear--)
             {
-                int gear_i = GearRatio.Length - 1;
-                for (; gear_i >= 0; gear_i--)
+                if (!(FrontLeftWheel.rpm * GearRatio[gear] <= MinEngineRPM))
                 {
-                    if (!(FrontLeftWheel.rpm * GearRatio[gear_i] <= MinEngineRPM))
-                    {
-                        gear_current = gear_i;
-                        break;
-                    }
+                    CurrentGear = gear;
+                    break;
                 }
             }
-            CurrentGear = gear_current;
         }
     }
 }
