@@ -35,9 +35,9 @@ public class cameraRotation : MonoBehaviour
 
     public virtual void Update()
     {
-        Vector3 frontvector = this.transform.TransformDirection(Vector3.up);
-        Vector3 backvector = target.transform.TransformDirection(Vector3.up);
-        if (!(Vector3.Dot(frontvector, backvector) >= 0))
+        Vector3 cameraUp = this.transform.TransformDirection(Vector3.up);
+        Vector3 targetUp = target.transform.TransformDirection(Vector3.up);
+        if (!(Vector3.Dot(cameraUp, targetUp) >= 0))
         {
             xsign = -1;
         }
