@@ -22,7 +22,7 @@ public class DrivingTests
     [Fact]
     public void AwakeKeepsTheScreenOnAndStartSetsBothCentresOfMass()
     {
-        Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
+        Assert.Equal(-1, Screen.sleepTimeout);
         Assert.Equal(new Vector3(0, -0.8f, 0.5f), level.body.centerOfMass);
         Assert.Equal(new Vector3(0, -0.5f, -1), level.trailer.centerOfMass);
     }
